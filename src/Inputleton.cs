@@ -1,0 +1,8 @@
+/*
+ * Declares no members; all behavior comes from its Singleton<Inputleton> base.
+ */
+using LANMETRA.Core;
+using UnityEngine;
+
+public class Inputleton : Singleton<Inputleton> {
+}
