@@ -55,7 +55,7 @@ public class PlayerController : FSM
 	
 	void Start () 
 	{
-		if (player == InputWrapperDelegate.Mode.PLAYERONE)
+		if (player == InputWrapperDelegate.Mode.PLAYER_1)
 			Camera.main.GetComponent<CameraController>().player1 = transform;
 		else
 			Camera.main.GetComponent<CameraController>().player2 = transform;
@@ -439,7 +439,7 @@ public class PlayerController : FSM
 		if ((States)currentState == States.DEAD)
 			return;
 		currentState = States.DEAD;
-		if (player == InputWrapperDelegate.Mode.PLAYERONE)
+		if (player == InputWrapperDelegate.Mode.PLAYER_1)
 			Game.ResetPlayer1Score();
 		else
 			Game.ResetPlayer2Score();
@@ -450,7 +450,7 @@ public class PlayerController : FSM
 		rigidbody2D.velocity = killDirection * 10;
 		bloodSystem.transform.up = killDirection;
 		
-		GameObject blood = Resources.Load (player == InputWrapperDelegate.Mode.PLAYERONE ? "BillyZaneDoll" : "FreddyPolishDoll") as GameObject;
+		GameObject blood = Resources.Load (player == InputWrapperDelegate.Mode.PLAYER_1 ? "BillyZaneDoll" : "FreddyPolishDoll") as GameObject;
 		GameObject ragdoll = (GameObject)GameObject.Instantiate (blood, transform.position, transform.rotation);
 		ragdoll.transform.parent = transform;
 		
@@ -480,7 +480,7 @@ public class PlayerController : FSM
 		Corpse corpse = gameObject.AddComponent<Corpse>();
 		corpse.bloodParticles = bloodSystem;
 		
-		if (player == InputWrapperDelegate.Mode.PLAYERONE)
+		if (player == InputWrapperDelegate.Mode.PLAYER_1)
 			Game.PostRespawnPlayer1();
 		else 
 			Game.PostRespawnPlayer2();
@@ -492,7 +492,7 @@ public class PlayerController : FSM
 	{
 		animator.Play ("Feast");
 		Soundtrack.PlayOneShot (munchSound);
-		if (player == InputWrapperDelegate.Mode.PLAYERONE)
+		if (player == InputWrapperDelegate.Mode.PLAYER_1)
 			Game.ScoreHungerPlayer1 (0.05f);
 		else
 			Game.ScoreHungerPlayer2 (0.05f);
