@@ -70,7 +70,10 @@ namespace UnityEngine
 			return objects.Where (o => !o.destroyed && !o.IsAsset).SelectMany (o => o.components.OfType<T> ()).Where (c => !c.destroyed);
 		}
 
-		/// <summary>Calls a message such as Update by name, private ones and those of base classes included.</summary>
+		/// <summary>
+		/// Calls a message such as Update by name, private ones and those of base classes included; as in
+		/// Unity, an exception is logged and the frame goes on.
+		/// </summary>
 		internal static object Call (Component target, string message, params object[] args)
 		{
 			string key = target.GetType ().FullName + "." + message;
@@ -80,7 +83,12 @@ namespace UnityEngine
 					method = type.GetMethod (message, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 				messages [key] = method;
 			}
-			return method == null ? null : method.Invoke (target, BindingFlags.DoNotWrapExceptions, null, args, null);
+			try {
+				return method == null ? null : method.Invoke (target, BindingFlags.DoNotWrapExceptions, null, args, null);
+			} catch (Exception e) {
+				Debug.LogException (e);
+				return null;
+			}
 		}
 
 		internal static void Send (GameObject gameObject, string message, object arg)
@@ -231,6 +239,7 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log (object message) { Console.WriteLine (message); }
+		public static void LogException (Exception exception) { Console.Error.WriteLine (exception.GetType ().Name + ": " + exception.Message + " (" + exception.StackTrace.Split ('\n') [0].Trim () + ")"); }
 
 		/// <summary>Draws nothing: there is no renderer.</summary>
 		public static void DrawRay (Vector3 start, Vector3 direction) { }

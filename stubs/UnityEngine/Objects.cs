@@ -150,7 +150,12 @@ namespace UnityEngine
 		internal void Step ()
 		{
 			frame = Engine.frameCount;
-			done = !routine.MoveNext ();
+			try {
+				done = !routine.MoveNext ();
+			} catch (Exception e) {
+				Debug.LogException (e);
+				done = true;
+			}
 			WaitForSeconds wait = done ? null : routine.Current as WaitForSeconds;
 			resumeAt = Time.now + (wait == null ? 0 : wait.seconds);
 		}
