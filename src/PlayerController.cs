@@ -111,11 +111,13 @@ public class PlayerController : FSM
 		{
 			currentState = States.DASHING;
 			currentDashDirection = Direction.RIGHT;
+			return;
 		}
 		
 		if (input.isBlocking())
 		{
 			currentState = States.BLOCKING;
+			return;
 		}
 		
 		if (input.isGrab() && MunchDebounce <= 0)
@@ -305,6 +307,7 @@ public class PlayerController : FSM
 			currentState = States.DASHING;
 			currentDashDirection = Direction.RIGHT;
 			usedAirDash = true;
+			return;
 		}
 		
 		if (groundCheck() && jumpTimeout < 0)

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (the host, not rebuilt): plain physics. Bodies fall and move by their
-// velocity, and their solid colliders are pushed out of solid colliders that have no body.
+// velocity, and their solid colliders are pushed out of solid colliders that have no body, losing
+// the velocity into them and a tenth a frame of their sliding.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -106,7 +107,7 @@ namespace UnityEngine
 			return a.min.x <= b.max.x && b.min.x <= a.max.x && a.min.y <= b.max.y && b.min.y <= a.max.y;
 		}
 
-		/// <summary>Moves a body by its velocity, then out of the static solids it entered; returns what it touches.</summary>
+		/// <summary>Moves a body by its velocity, then out of the static solids it entered, with friction; returns what it touches.</summary>
 		static List<Component> Move (Transform body, ref Vector3 velocity, Func<Bounds> mine, IEnumerable<(Component, Bounds)> solids, int axes, float dt)
 		{
 			List<Component> touched = new List<Component> ();
@@ -118,8 +119,7 @@ namespace UnityEngine
 					continue;
 				body.position += push;
 				for (int i = 0; i < 3; i++)
-					if (push [i] * velocity [i] < 0)
-						velocity [i] = 0;
+					velocity [i] = push [i] * velocity [i] < 0 ? 0 : push [i] == 0 ? velocity [i] * 0.9f : velocity [i];
 				touched.Add (solid);
 			}
 			return touched;
