@@ -46,6 +46,8 @@ public class Corpse : MonoBehaviour {
 		// blinking
 		while(gameObject != null)
 		{
+			foreach (Renderer part in GetComponentsInChildren<Renderer> ())
+				part.enabled = !part.enabled;
 			yield return new WaitForSeconds(0.1f);
 		}
 	}
