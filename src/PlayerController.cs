@@ -102,15 +102,15 @@ public class PlayerController : FSM
 		//also if the state changes from grounded and back, doesn't matter
 		if (input.isDashLeft())
 		{
-			currentState = States.DASHING;
 			currentDashDirection = Direction.LEFT;
+			currentState = States.DASHING;
 			return;
 		}
 		
 		if (input.isDashRight())
 		{
-			currentState = States.DASHING;
 			currentDashDirection = Direction.RIGHT;
+			currentState = States.DASHING;
 			return;
 		}
 		
@@ -296,16 +296,16 @@ public class PlayerController : FSM
 		//also if the state changes from grounded and back, doesn't matter
 		if (input.isDashLeft() && !usedAirDash)
 		{
-			currentState = States.DASHING;
 			currentDashDirection = Direction.LEFT;
+			currentState = States.DASHING;
 			usedAirDash = true;
 			return;
 		}
 		
 		if (input.isDashRight() && !usedAirDash)
 		{
-			currentState = States.DASHING;
 			currentDashDirection = Direction.RIGHT;
+			currentState = States.DASHING;
 			usedAirDash = true;
 			return;
 		}
