@@ -65,6 +65,7 @@ public class FighterTests : ArenaTest
 		StartRound ();
 		arena.Run (1, "Player1DashRight");
 		Assert.Equal (States.DASHING, State (P1));
+		Assert.Equal ("Dash", P1.animator.state);
 		Assert.Contains ("Woosh", AudioSource.played);
 		arena.Run (30);
 		Assert.NotEqual (2, P1.transform.position.x, 1);
@@ -140,14 +141,15 @@ public class FighterTests : ArenaTest
 	}
 
 	[Theory]
-	[InlineData ("Player2Horizontal=-1", true)]
-	[InlineData ("Player2Vertical=1", false)]
-	public void GuardOnTheSlashedSideStaggersTheAttacker (string guard, bool defenderLives)
+	[InlineData ("Player2Horizontal=-1", "Block", true)]
+	[InlineData ("Player2Vertical=1", "BlockUp", false)]
+	public void GuardOnTheSlashedSideStaggersTheAttacker (string guard, string animation, bool defenderLives)
 	{
 		StartRound ();
 		Meet ();
 		PlayerController attacker = P1, defender = P2;
 		arena.Run (1, "Player2Block", guard);
+		Assert.Equal (animation, defender.animator.state);
 		arena.Run (2, "Player1Attack", "Player2Block", guard);
 
 		Assert.Equal (defenderLives, State (defender) != States.DEAD);
