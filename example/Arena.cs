@@ -107,6 +107,7 @@ public class Arena
 		fighter.Acceleration = 180;
 		fighter.Drag = 1.5f;
 		fighter.MaxSpeed = 8;
+		fighter.JumpForce = 7;
 		fighter.dashSpeed = 20;
 		fighter.animator = prefab.AddComponent<Animator> ();
 		fighter.KillSounds = Clips ("Kill");
