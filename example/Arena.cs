@@ -30,14 +30,7 @@ public class Arena
 		stage.AddComponent<BoxCollider2D> ().size = new Vector2 (26, 10);
 		stage.AddComponent<BoxCollider> ().size = new Vector3 (26, 10, 10);
 
-		game = new GameObject ("Game").AddComponent<Game> ();
-		game.respawn1 = Child ("respawn1", null, 2, 1).transform;
-		game.respawn2 = Child ("respawn2", null, 8, 1).transform;
-		game.Player1Fab = FighterFab ("Player1", InputWrapperDelegate.Mode.PLAYER_1);
-		game.Player2Fab = FighterFab ("Player2", InputWrapperDelegate.Mode.PLAYER_2);
-		new GameObject ("Input", typeof (PlayerOneInput), typeof (PlayerTwoInput), typeof (KeyboardInput), typeof (Inputleton));
-		new GameObject ("Soundtrack", typeof (Soundtrack));
-
+		// the camera updates before Game spawns the fighters, who hand it their transforms in Start
 		GameObject view = Child ("Main Camera", null, 0, 2);
 		view.transform.position += Vector3.forward * -10;
 		view.AddComponent<Camera> ();
@@ -45,6 +38,14 @@ public class Arena
 		GameObject kill = new GameObject ("KillText", typeof (RectTransform), typeof (Text), typeof (KillText));
 		cameraController.killText = kill.GetComponent<KillText> ();
 		killText = kill.GetComponent<Text> ();
+
+		game = new GameObject ("Game").AddComponent<Game> ();
+		game.respawn1 = Child ("respawn1", null, 2, 1).transform;
+		game.respawn2 = Child ("respawn2", null, 8, 1).transform;
+		game.Player1Fab = FighterFab ("Player1", InputWrapperDelegate.Mode.PLAYER_1);
+		game.Player2Fab = FighterFab ("Player2", InputWrapperDelegate.Mode.PLAYER_2);
+		new GameObject ("Input", typeof (PlayerOneInput), typeof (PlayerTwoInput), typeof (KeyboardInput), typeof (Inputleton));
+		new GameObject ("Soundtrack", typeof (Soundtrack));
 
 		meter1 = Meter ("Hungrometer1", Hungrometer.Mode.PLAYER_1);
 		meter2 = Meter ("Hungrometer2", Hungrometer.Mode.PLAYER_2);

@@ -12,7 +12,7 @@ namespace UnityEngine
 	public static class Engine
 	{
 		public const float FrameTime = 1f / 60;
-		public static int frameCount;
+		internal static int frameCount;
 		internal static readonly List<GameObject> objects = new List<GameObject> ();
 		static readonly List<Object> pending = new List<Object> ();
 		static readonly Dictionary<string, MethodInfo> messages = new Dictionary<string, MethodInfo> ();

@@ -25,12 +25,6 @@ namespace UnityEngine
 		public override bool Equals (object other) { return ReferenceEquals (this, other); }
 		public override int GetHashCode () { return base.GetHashCode (); }
 
-		public static Object Instantiate (Object original)
-		{
-			GameObject source = (GameObject)original;
-			return Engine.Clone (source, source.transform.localPosition, source.transform.localRotation);
-		}
-
 		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation)
 		{
 			return Engine.Clone ((GameObject)original, position, rotation);

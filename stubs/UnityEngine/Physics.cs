@@ -27,7 +27,7 @@ namespace UnityEngine
 
 	public class BoxCollider2D : Collider2D
 	{
-		public Vector2 size = Vector2.one;
+		public Vector2 size = new Vector2 (1, 1);
 
 		public override Bounds bounds { get { return Physics.Box (transform, size); } }
 	}
@@ -56,7 +56,6 @@ namespace UnityEngine
 	public class Collision
 	{
 		public Vector3 relativeVelocity;
-		public Collider collider;
 	}
 
 	public struct RaycastHit2D
@@ -144,8 +143,8 @@ namespace UnityEngine
 				foreach (Component solid in Move (body.transform, ref velocity, own == null || own.isTrigger ? (Func<Bounds>)null : () => own.bounds, solids, 3, dt)) {
 					now.Add ((own, solid));
 					if (!touching.Contains ((own, solid))) {
-						Engine.Send (body.gameObject, "OnCollisionEnter", new Collision { relativeVelocity = before, collider = (Collider)solid });
-						Engine.Send (solid.gameObject, "OnCollisionEnter", new Collision { relativeVelocity = -before, collider = own });
+						Engine.Send (body.gameObject, "OnCollisionEnter", new Collision { relativeVelocity = before });
+						Engine.Send (solid.gameObject, "OnCollisionEnter", new Collision { relativeVelocity = -before });
 					}
 				}
 				body.velocity = velocity;
