@@ -167,10 +167,11 @@ public class Arena
 	/// <summary>Holds the inputs for that many frames: NAME holds a button or key, NAME=VALUE an axis.</summary>
 	public void Run (int frames, params string[] inputs)
 	{
-		float[] values = inputs.Select (i => i.Contains ('=') ? float.Parse (i.Substring (i.IndexOf ('=') + 1), CultureInfo.InvariantCulture) : 1).ToArray ();
 		Input.Clear ();
-		for (int i = 0; i < inputs.Length; i++)
-			Input.Set (inputs [i].Split ('=') [0], values [i]);
+		foreach (string input in inputs) {
+			string[] parts = input.Split ('=');
+			Input.Set (parts [0], parts.Length > 1 ? float.Parse (parts [1], CultureInfo.InvariantCulture) : 1);
+		}
 		for (int i = 0; i < frames; i++)
 			Engine.Step ();
 	}
