@@ -47,7 +47,7 @@ public class Slash : MonoBehaviour
 			break;
 		}
 
-		StartCoroutine (specialEffects ());
+		Camera.main.GetComponent<CameraController> ().StartCoroutine (specialEffects ());
 		yield return null;
 		dead = true;
 		Destroy (collider);

@@ -84,17 +84,21 @@ public class FighterTests : ArenaTest
 		Assert.Equal (States.SLASHING, State (P1));
 	}
 
-	[Fact]
-	public void SlashShakesAndZoomsTheCameraAndSparesItsOwner ()
+	/// <summary>At 200 frames a second the slash fades out before the zoom's half second ends.</summary>
+	[Theory]
+	[InlineData (60)]
+	[InlineData (200)]
+	public void SlashShakesAndZoomsTheCameraAndSparesItsOwner (int framesPerSecond)
 	{
 		StartRound ();
+		Engine.FrameTime = 1f / framesPerSecond;
 		arena.Run (1, "Player1Attack");
 		arena.Run (1);
 		Assert.Equal (States.SLASHING, State (P1));
 		Assert.Equal (30, arena.cameraController.desiredZoom);
 		Assert.True (arena.cameraController.shakeAmount > 0.08f);
 
-		arena.Run (30);
+		arena.Run (framesPerSecond / 2);
 		Assert.Equal (60, arena.cameraController.desiredZoom);
 		Assert.NotEqual (States.DEAD, State (P1));
 	}

@@ -11,7 +11,8 @@ namespace UnityEngine
 	/// <summary>Host side: runs frames and holds the scene.</summary>
 	public static class Engine
 	{
-		public const float FrameTime = 1f / 60;
+		/// <summary>Seconds a frame lasts at time scale 1; 1/60 after Reset.</summary>
+		public static float FrameTime = 1f / 60;
 		internal static int frameCount;
 		internal static readonly List<GameObject> objects = new List<GameObject> ();
 		static readonly List<Object> pending = new List<Object> ();
@@ -32,6 +33,7 @@ namespace UnityEngine
 			AudioSource.played.Clear ();
 			ParticleSystem.emitted.Clear ();
 			frameCount = 0;
+			FrameTime = 1f / 60;
 			Time.now = 0;
 			Time.timeScale = 1;
 		}
