@@ -30,6 +30,7 @@ public class CameraController : MonoBehaviour {
 	public float desiredZoom;
 
 	public KillText killText;
+	Coroutine killCamRoutine;
 
 	// Use this for initialization
 	void Start () {
@@ -149,6 +150,8 @@ public class CameraController : MonoBehaviour {
 		this.killedPlayer = killedPlayer;
 		killText.ShowNewMessage ();
 		
-		StartCoroutine (doKillCam ());
+		if (killCamRoutine != null)
+			StopCoroutine (killCamRoutine);
+		killCamRoutine = StartCoroutine (doKillCam ());
 	}
 }

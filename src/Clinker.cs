@@ -12,7 +12,7 @@ public class Clinker : MonoBehaviour {
 	{
 		if(col.relativeVelocity.magnitude > 0.5f)
 		{
-			audio.PlayOneShot(clinks[Mathf.FloorToInt(Random.value * clinks.Length)]);
+			audio.PlayOneShot(clinks[Random.Range(0, clinks.Length)]);
 		}
 	}
 }

@@ -11,7 +11,7 @@ public class Giblets : MonoBehaviour {
 	{
 		for(int i=0;i<Mathf.FloorToInt(Random.Range(4,7));i++)
 		{
-			GameObject newGiblet = (GameObject) Instantiate(giblets[Mathf.FloorToInt(Random.value * giblets.Length)],transform.position, transform.rotation);
+			GameObject newGiblet = (GameObject) Instantiate(giblets[Random.Range(0, giblets.Length)],transform.position, transform.rotation);
 			newGiblet.AddComponent<Giblet>();
 			newGiblet.rigidbody.velocity = Random.onUnitSphere * 0.1f;
 		}

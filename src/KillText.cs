@@ -125,7 +125,7 @@ public class KillText : MonoBehaviour
 	IEnumerator newMessage()
 	{
 		//pick a saying
-		GetComponent<Text>().text = sayings [Mathf.FloorToInt (Random.value * sayings.Length)];
+		GetComponent<Text>().text = sayings [Random.Range (0, sayings.Length)];
 		
 		float progress = 0;
 		float duration = 0.5f;

@@ -80,7 +80,7 @@ public class PlayerController : FSM
 		{
 			if (stepTimeout < 0)
 			{
-				audio.PlayOneShot (steps[Mathf.FloorToInt (Random.value * steps.Length)]);
+				audio.PlayOneShot (steps[Random.Range (0, steps.Length)]);
 				stepTimeout = 0.3f;
 			}
 			
@@ -156,7 +156,7 @@ public class PlayerController : FSM
 
 	IEnumerator JUMPING_EnterState()
 	{
-		audio.PlayOneShot (jumpSounds[Mathf.FloorToInt (Random.value * jumpSounds.Length)]);
+		audio.PlayOneShot (jumpSounds[Random.Range (0, jumpSounds.Length)]);
 		rigidbody2D.velocity += Vector2.up * JumpForce;
 		currentState = States.FALLING;
 		jumpTimeout = 0.5f;
@@ -258,7 +258,7 @@ public class PlayerController : FSM
 			Slash.Make (gameObject, transform.position, facing == 1 ? Direction.RIGHT : Direction.LEFT);
 		}
 		
-		Soundtrack.PlayOneShot (SwordSounds[Mathf.FloorToInt (Random.value * SwordSounds.Length)]);
+		Soundtrack.PlayOneShot (SwordSounds[Random.Range (0, SwordSounds.Length)]);
 		float cooldown = 0f;
 		while (cooldown < 0.5f)
 		{
@@ -322,6 +322,7 @@ public class PlayerController : FSM
 		blocking = false;
 		animator.Play ("Stagger");
 		yield return new WaitForSeconds (1);
+		isStaggered = false;
 		
 		if ((States)currentState == States.STAGGERED)
 			currentState = States.FALLING;
@@ -446,7 +447,7 @@ public class PlayerController : FSM
 			Game.ResetPlayer1Score();
 		else
 			Game.ResetPlayer2Score();
-		Soundtrack.PlayOneShot (KillSounds[Mathf.FloorToInt (Random.value * KillSounds.Length)]);
+		Soundtrack.PlayOneShot (KillSounds[Random.Range (0, KillSounds.Length)]);
 		Camera.main.GetComponent<CameraController>().KillCam(transform);
 		//blow up the ragdoll we have
 		rigidbody2D.fixedAngle = false;
@@ -505,6 +506,7 @@ public class PlayerController : FSM
 	{
 		if (isStaggered)
 			return;
+		isStaggered = true;
 		currentState = States.STAGGERED;
 		Vector3 killDirection = Vector3.zero;
 		switch (direction)

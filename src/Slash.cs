@@ -39,8 +39,10 @@ public class Slash : MonoBehaviour
 		case Direction.RIGHT:
 			break;
 		case Direction.LEFT:
-			// A left slash mirrors the sprite by negating the x scale instead of rotating it.
+			// A left slash mirrors the sprite by negating the x scale instead of rotating it, and
+			// drifts left by negating its speed.
 			transform.localScale = new Vector3 (-transform.localScale.x, transform.localScale.y, transform.localScale.z);
+			driftSpeed = -driftSpeed;
 			break;
 		case Direction.DOWN:
 			transform.right = -Vector2.up;

@@ -127,6 +127,8 @@ namespace UnityEngine
 			coroutine.Step ();
 			return coroutine;
 		}
+
+		public void StopCoroutine (Coroutine routine) { routine.done = true; }
 	}
 
 	public sealed class Coroutine
