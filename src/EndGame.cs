@@ -9,7 +9,7 @@ public class EndGame : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		Debug.Log (Screen.height);
-		GetComponent<RectTransform> ().anchoredPosition = - Vector2.up * (float)Screen.height;
+		GetComponent<RectTransform> ().anchoredPosition = - Vector2.up * Screen.height;
 	}
 	
 	// Update is called once per frame
@@ -18,7 +18,7 @@ public class EndGame : MonoBehaviour {
 		if (Game.isOver ()) {
 			GetComponent<RectTransform> ().anchoredPosition = Vector2.Lerp (GetComponent<RectTransform> ().anchoredPosition, Vector2.zero, 0.1f);
 		} else {
-			GetComponent<RectTransform> ().anchoredPosition = Vector2.Lerp (GetComponent<RectTransform> ().anchoredPosition, -Vector2.up * (float)Screen.height, 0.1f);
+			GetComponent<RectTransform> ().anchoredPosition = Vector2.Lerp (GetComponent<RectTransform> ().anchoredPosition, -Vector2.up * Screen.height, 0.1f);
 		}
 	}
 }

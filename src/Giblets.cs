@@ -9,7 +9,7 @@ public class Giblets : MonoBehaviour {
 
 	public void MakeItRain ()
 	{
-		for(int i=0;i<Mathf.FloorToInt(Random.Range(4,7));i++)
+		for(int i=0;i<Random.Range(4,7);i++)
 		{
 			GameObject newGiblet = (GameObject) Instantiate(giblets[Random.Range(0, giblets.Length)],transform.position, transform.rotation);
 			newGiblet.AddComponent<Giblet>();

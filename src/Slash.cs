@@ -112,7 +112,7 @@ public class Slash : MonoBehaviour
 
 			}
 			// The kill direction points from the slash to the fighter.
-			col.GetComponent<PlayerController> ().Kill ((Vector2)(col.transform.position - transform.position).normalized);
+			col.GetComponent<PlayerController> ().Kill ((col.transform.position - transform.position).normalized);
 		}
 	}
 
