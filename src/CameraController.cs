@@ -98,12 +98,10 @@ public class CameraController : MonoBehaviour {
 		}
 		float deltaX = Mathf.Abs(player1.position.x - player2.position.x);
 
-		const float m_deg2Rad = Mathf.PI / 180f;
-		
 		// Distance at which half the gap fits in half the field of view: a 10-unit gap at 60
 		// degrees gives 5 / tan 30° ≈ 8.66, returned as -11.66 after the extra 3 units, and used
 		// as the z position.
-		float distance = (deltaX * .5f / Mathf.Tan (camera.fieldOfView * .5f * m_deg2Rad));
+		float distance = (deltaX * .5f / Mathf.Tan (camera.fieldOfView * .5f * Mathf.Deg2Rad));
 		return -distance - 3f;
 	}
 
@@ -123,7 +121,7 @@ public class CameraController : MonoBehaviour {
 		{
 			progress += Time.deltaTime;
 			
-			Vector3 drift = Vector3.Lerp (Vector3.zero, (transform.position - killedPlayer.position).normalized * 1, progress / duration);
+			Vector3 drift = Vector3.Lerp (Vector3.zero, (transform.position - killedPlayer.position).normalized, progress / duration);
 			Vector3 cameraOffset = new Vector3 (offset.x, offset.y, -1) + drift;
 
 			// position
