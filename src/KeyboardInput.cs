@@ -55,7 +55,7 @@ public class KeyboardInput : LANMETRA.Core.Singleton<KeyboardInput>
 		
 		Attack = Input.GetButton (getPlayerPrefix () + "Attack");
 		Jump = Input.GetButton (getPlayerPrefix () + "Jump");
-		GrabThrow = Input.GetAxis(getPlayerPrefix () + "Vertical") < -0;
+		GrabThrow = Input.GetAxis(getPlayerPrefix () + "Vertical") < 0;
 		Block = Input.GetButton (getPlayerPrefix () + "Block");
 		
 		horizontal = Input.GetAxis (getPlayerPrefix () + "Horizontal");
