@@ -123,7 +123,6 @@ public class PlayerController : FSM
 		if (input.isGrab() && MunchDebounce <= 0)
 		{
 			//find a corpse
-			bool newCorpse = false;
 			Collider2D[] corpses = Physics2D.OverlapCircleAll (transform.position - Vector3.up, 2f);
 			foreach (Collider2D col in corpses)
 			{
@@ -131,7 +130,6 @@ public class PlayerController : FSM
 					if (col.GetComponent<Corpse>().TakeBite())
 					{
 						Munch ();
-						newCorpse = true;
 						MunchDebounce = 0.2f;
 						break;
 					}
