@@ -452,8 +452,8 @@ public class PlayerController : FSM
 		rigidbody2D.velocity = killDirection * 10;
 		bloodSystem.transform.up = killDirection;
 		
-		GameObject blood = Resources.Load (player == InputWrapperDelegate.Mode.PLAYER_1 ? "BillyZaneDoll" : "FreddyPolishDoll") as GameObject;
-		GameObject ragdoll = (GameObject)GameObject.Instantiate (blood, transform.position, transform.rotation);
+		GameObject ragdollFab = Resources.Load (player == InputWrapperDelegate.Mode.PLAYER_1 ? "BillyZaneDoll" : "FreddyPolishDoll") as GameObject;
+		GameObject ragdoll = (GameObject)GameObject.Instantiate (ragdollFab, transform.position, transform.rotation);
 		ragdoll.transform.parent = transform;
 		
 		//match the ragdoll pose to the skeleton
@@ -506,20 +506,20 @@ public class PlayerController : FSM
 			return;
 		isStaggered = true;
 		currentState = States.STAGGERED;
-		Vector3 killDirection = Vector3.zero;
+		Vector3 staggerVelocity = Vector3.zero;
 		switch (direction)
 		{
 			case Direction.RIGHT:
-				killDirection = Vector3.right * 5;
+				staggerVelocity = Vector3.right * 5;
 				break;
 			case Direction.UP:
-				killDirection = Vector3.up * 5;
+				staggerVelocity = Vector3.up * 5;
 				break;
 			case Direction.LEFT:
-				killDirection = -Vector3.right * 5;
+				staggerVelocity = -Vector3.right * 5;
 				break;
 		}
-		rigidbody2D.velocity = killDirection;
+		rigidbody2D.velocity = staggerVelocity;
 		Soundtrack.PlayOneShot (staggerSound);
 	}
 	

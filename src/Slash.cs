@@ -21,9 +21,9 @@ public class Slash : MonoBehaviour
 	public static void Make (GameObject owner, Vector3 position, Direction direction)
 	{
 		var slash = (GameObject)Instantiate (Resources.Load<GameObject>("Slash"), position, Quaternion.identity);
-		var inv = slash.GetComponent<Slash> ();
-		inv.direction = direction;
-		inv.owner = owner;
+		var slashComponent = slash.GetComponent<Slash> ();
+		slashComponent.direction = direction;
+		slashComponent.owner = owner;
 	}
 
 	/// <summary>
