@@ -168,7 +168,6 @@ namespace UnityEngine
 		public static float Clamp (float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01 (float v) { return Clamp (v, 0, 1); }
 		public static float Lerp (float a, float b, float t) { return a + (b - a) * Clamp01 (t); }
-		public static int FloorToInt (float f) { return (int)Math.Floor (f); }
 	}
 
 	public static class Random
@@ -178,8 +177,7 @@ namespace UnityEngine
 		/// <summary>Seeds the generator, so that a run can be repeated.</summary>
 		public static int seed { set { generator = new System.Random (value); } }
 
-		public static float value { get { return (float)generator.NextDouble (); } }
-		public static float Range (float min, float max) { return min + (max - min) * value; }
+		public static float Range (float min, float max) { return min + (max - min) * (float)generator.NextDouble (); }
 		public static int Range (int min, int max) { return generator.Next (min, max); }
 
 		public static Vector3 onUnitSphere {
